@@ -1,0 +1,36 @@
+using System.IO.Pipes;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace MitaLia
+{
+    public class PipeService
+    {
+        readonly NamedPipeClientStream client;
+
+        public PipeService()
+        {
+            // coloca o nome do pipe no constructor.
+            client = new NamedPipeClientStream(".", "Boletos", PipeDirection.InOut);
+            client.Connect(30);
+        }
+
+        public object GetMessage()
+        {
+            // deserializa o stream do pipe.
+            var formatter = new BinaryFormatter();
+            return formatter.Deserialize(client);
+        }
+
+        public void SendMessage(object message)
+        {
+            // serializa o stream e adiciona no pipe.
+            var formatter = new BinaryFormatter();
+            formatter.Serialize(client, message);
+        }
+
+        public void Close()
+        {
+            client.Close();
+        }
+    }
+}
