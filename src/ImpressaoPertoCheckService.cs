@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using MitaLiaConector;
@@ -46,7 +47,7 @@ namespace MitaLia
 
             foreach (var cheque in mensagem.LotePertoCheck.Cheques)
             {
-                string valorCheque = cheque.Valor.ToString("0.00").Replace(",", "").PadLeft(12, '0');
+                string valorCheque = cheque.Valor.ToString("0.00", CultureInfo.GetCultureInfo("pt-BR")).Replace(",", "").PadLeft(12, '0');
                 enviaComando($"!{cheque.Data:ddMMyy}");
                 enviaComando($"#{mensagem.LotePertoCheck.Localidade}");
                 enviaComando($"%{cheque.NomeDoFavorecido}");
