@@ -11,7 +11,7 @@ namespace MitaLia
 {
     public class PipeTests
     {
-        static object Envia(string operacao, LotePertoCheck lote = null)
+        static object Envia(string operacao, LotePertoCheck lote)
         {
             using (var servidor = new NamedPipeServerStream("Boletos"))
             {
@@ -23,12 +23,6 @@ namespace MitaLia
                 programa.Wait();
                 return resposta;
             }
-        }
-
-        [Fact]
-        public void OperacaoDesconhecidaRespondeComExcecao()
-        {
-            Assert.Equal("Operação desconhecida!", Assert.IsType<Exception>(Envia("Outra")).Message);
         }
 
         [Fact]
@@ -44,11 +38,12 @@ namespace MitaLia
             Assert.Equal(new[] { "!131226", "#Sao Paulo", "%Fulano", "$0000000123450001", "!141226", "#Sao Paulo", "%Beltrano", "$0000000001000001" }, File.ReadAllLines(porta));
         }
 
-        [Fact]
-        public void PortaQueNaoAbreRespondeFalhaNaInicializacao()
+        [Theory]
+        [InlineData("Outra", "Operação desconhecida!")]
+        [InlineData("ImpressaoNaPertoCheck", "Falha na inicialização da impressora!")]
+        public void FalhaRespondeComExcecao(string operacao, string mensagemDeErro)
         {
-            var lote = new LotePertoCheck { NomeDaPortaSerial = "nao-existe/porta" };
-            Assert.Equal("Falha na inicialização da impressora!", Assert.IsType<Exception>(Envia("ImpressaoNaPertoCheck", lote)).Message);
+            Assert.Equal(mensagemDeErro, Assert.IsType<Exception>(Envia(operacao, new LotePertoCheck { NomeDaPortaSerial = "nao-existe/porta" })).Message);
         }
     }
 }

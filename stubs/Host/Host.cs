@@ -17,7 +17,7 @@ namespace MitaLia
             var lote = new LotePertoCheck { NomeDaPortaSerial = args[1], TaxaDeTransmissaoNaPortaSerial = 9600, Localidade = args[2], CodigoDoBanco = args[3], Cheques = new List<Cheque>() };
             for (int i = 4; i + 2 < args.Length; i += 3)
             {
-                lote.Cheques.Add(new Cheque { Data = DateTime.ParseExact(args[i], "yyyy-MM-dd", CultureInfo.InvariantCulture), NomeDoFavorecido = args[i + 1], Valor = decimal.Parse(args[i + 2], CultureInfo.InvariantCulture) });
+                lote.Cheques.Add(new Cheque { Data = DateTime.Parse(args[i]), NomeDoFavorecido = args[i + 1], Valor = decimal.Parse(args[i + 2], CultureInfo.InvariantCulture) });
             }
 
             using (var servidor = new NamedPipeServerStream("Boletos"))
