@@ -39,7 +39,7 @@ namespace MitaLia
                 }
 
                 retorno = RecComm(10, mensagemDeErro);
-                if (retorno != 1 && mensagemDeErro.ToString() != "%000")
+                if (retorno != 1 || mensagemDeErro.ToString() != "%000")
                 {
                     throw new Exception(mensagemDeErro.ToString());
                 }

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.IO.Pipes;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using MitaLiaConector;
 
 namespace MitaLia
 {
@@ -17,7 +21,7 @@ namespace MitaLia
         public object GetMessage()
         {
             // deserializa o stream do pipe.
-            var formatter = new BinaryFormatter();
+            var formatter = new BinaryFormatter { Binder = new TiposDaMensagem() };
             return formatter.Deserialize(client);
         }
 
@@ -31,6 +35,15 @@ namespace MitaLia
         public void Close()
         {
             client.Close();
+        }
+
+        class TiposDaMensagem : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type tipo = Type.GetType($"{typeName}, {assemblyName}");
+                return tipo?.Assembly == typeof(Mensagem).Assembly || tipo == typeof(List<Cheque>) ? tipo : throw new SerializationException(typeName);
+            }
         }
     }
 }
