@@ -51,7 +51,7 @@ namespace MitaLia
                 enviaComando($"!{cheque.Data:ddMMyy}");
                 enviaComando($"#{mensagem.LotePertoCheck.Localidade}");
                 enviaComando($"%{cheque.NomeDoFavorecido}");
-                enviaComando($"${"0" + valorCheque + mensagem.LotePertoCheck.CodigoDoBanco}");
+                enviaComando($"$0{valorCheque}{mensagem.LotePertoCheck.CodigoDoBanco}");
             }
 
             EndComm();
